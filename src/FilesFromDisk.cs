@@ -33,9 +33,8 @@ namespace ConverterToDataTransfertObjectFromFiles.Repositories
         }
         public async Task<IEnumerable<LookUpItem>> GetFilesInfoAsync()
         {
-            // Uses rootDir from the last scan, so a folder configured after that scan is only seen
-            // once this check passes.
-            if (!rootDir.Exists)
+            // Checks the configured folder as it is now, so one created after the last scan is seen.
+            if (!Directory.Exists(ApplicationSettings.ActiveMetilPathName))
             {
                 return new List<LookUpItem>();
             }
