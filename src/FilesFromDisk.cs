@@ -29,7 +29,7 @@ namespace ConverterToDataTransfertObjectFromFiles.Repositories
         }
         public static string GetMetlFileName(string fileName)
         {
-            return fileName.Replace(".metil", "");
+            return fileName.Replace(".metil", "", StringComparison.OrdinalIgnoreCase);
         }
         public async Task<IEnumerable<LookUpItem>> GetFilesInfoAsync()
         {
@@ -61,7 +61,7 @@ namespace ConverterToDataTransfertObjectFromFiles.Repositories
                 // Example: "part1.analysis.json" becomes "part1.json", matching a metil file
                 // "part1.metil.json" whose name is also "part1.json".
                 string docName =
-                    fileAnalysisInfoList[i].Name.Replace(".analysis", "");
+                    fileAnalysisInfoList[i].Name.Replace(".analysis", "", StringComparison.OrdinalIgnoreCase);
                 foreach (var item in publications)
                 {
                     // this test should select the DocPublication and update

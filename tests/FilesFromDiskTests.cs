@@ -52,10 +52,13 @@ namespace ConverterToDataTransfertObjectFromFiles.Tests
         public async Task ListsMetilFilesPairedByBaseName()
         {
             WriteFiles();
-            var items = (await new FilesFromDisk().GetFilesInfoAsync()).OrderBy(i => i.MetilName).ToList();
-            Assert.Equal(new[] { "part1.json", "part2.json" }, items.Select(i => i.DisplayName));
-            Assert.Equal("part1.analysis.json", items[0].AnalysisName);
-            Assert.Null(items[1].AnalysisName);
+            File.WriteAllText(Path.Combine(metilDir, "Part3.METIL.json"), "metil 3");
+            File.WriteAllText(Path.Combine(analysisDir, "Part3.Analysis.json"), "analysis 3");
+            var items = (await new FilesFromDisk().GetFilesInfoAsync()).OrderBy(i => i.MetilName, StringComparer.Ordinal).ToList();
+            Assert.Equal(new[] { "Part3.json", "part1.json", "part2.json" }, items.Select(i => i.DisplayName));
+            Assert.Equal("Part3.Analysis.json", items[0].AnalysisName);
+            Assert.Equal("part1.analysis.json", items[1].AnalysisName);
+            Assert.Null(items[2].AnalysisName);
         }
 
         [Fact]
