@@ -16,7 +16,7 @@ namespace ConverterToDataTransfertObjectFromFiles.Repositories
     {
         public System.IO.DirectoryInfo rootDir;
         public System.IO.DirectoryInfo rootAnalysisDir;
-        const string metILpostfix = "metil.json";
+        const string metilPostFix = "metil.json";
         const string analysisPostFix = "analysis.json";
         private List<FileInfo> fileInfoList = new();
         private List<FileInfo> fileAnalysisInfoList = new();
@@ -146,7 +146,7 @@ namespace ConverterToDataTransfertObjectFromFiles.Repositories
                     // The suffix test is case-insensitive because the full name is lowered; the
                     // folder path itself cannot match the suffix.
                     string f = file.FullName.ToLower();
-                    if (f.EndsWith(metILpostfix))
+                    if (f.EndsWith(metilPostFix))
                     {
                         fileInfoList.Add(file);
                     }
