@@ -14,8 +14,8 @@ namespace ConverterToDataTransfertObjectFromFiles.Repositories
     /// </summary>
     public class FilesFromDisk : IFilesRepository
     {
-        public System.IO.DirectoryInfo rootDir;
-        public System.IO.DirectoryInfo rootAnalysisDir;
+        public DirectoryInfo rootDir;
+        public DirectoryInfo rootAnalysisDir;
         const string metilPostFix = "metil.json";
         const string analysisPostFix = "analysis.json";
         private List<FileInfo> fileInfoList = new();
@@ -136,8 +136,8 @@ namespace ConverterToDataTransfertObjectFromFiles.Repositories
         public void InitilizeFromRootDir()
         {
 
-            rootDir = new System.IO.DirectoryInfo(ApplicationSettings.ActiveMetilPathName);
-            rootAnalysisDir = new System.IO.DirectoryInfo(ApplicationSettings.ActiveAnalysisPathName);
+            rootDir = new DirectoryInfo(ApplicationSettings.ActiveMetilPathName);
+            rootAnalysisDir = new DirectoryInfo(ApplicationSettings.ActiveAnalysisPathName);
             if (rootDir.Exists)
             {
                 var files = rootDir.GetFiles();
